@@ -88,7 +88,7 @@ public class GameManager : MonoBehaviour {
         /* Al pulsar escape se vuelve al menú*/
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            SceneManager.LoadScene("Menu");
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Menu");
         }
 
     }
