@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// On player contact, sets invencible on the player assigned in this field, not on the object that
-/// touched it, then removes itself.
+/// On player contact, makes the player assigned in this field, not the object that touched it,
+/// invulnerable for tiempoInvencible seconds, then removes itself.
 /// </summary>
 public class Invencibilidad : MonoBehaviour
 {
@@ -17,7 +17,8 @@ public class Invencibilidad : MonoBehaviour
             player.GetComponent<PlayerController>();
 
 
-            player.invencible = true;
+            player.invulnerable = true;
+            player.Invoke("acabaInvulnerable", tiempoInvencible);
             Destroy(this.gameObject);
         }
     }
