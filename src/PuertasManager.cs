@@ -219,9 +219,8 @@ public class PuertasManager : MonoBehaviour
 				
 				Debug.Log("Voy a spawnear en: " + posx + " " + posy);
 								
-				// Only the first hard prefab is ever spawned, whatever index was rolled above.
-				EnemigosDificiles[0].transform.position = new Vector3(posx, posy,0);
-				Instantiate(EnemigosDificiles[0]);
+				EnemigosDificiles[spawneaFelipe].transform.position = new Vector3(posx, posy,0);
+				Instantiate(EnemigosDificiles[spawneaFelipe]);
 			}
 		}
 
