@@ -56,7 +56,7 @@ public static class Escenas
     /// <summary>A click on a button whose target is this public method of the scene's SceneManager or GameManager.</summary>
     public static bool Boton(string metodo)
     {
-        foreach (MonoBehaviour destino in new MonoBehaviour[] { Object.FindObjectOfType<SceneManager>(), Object.FindObjectOfType<GameManager>() })
+        foreach (var destino in new MonoBehaviour[] { Object.FindObjectOfType<SceneManager>(), Object.FindObjectOfType<GameManager>() })
         {
             var m = destino?.GetType().GetMethod(metodo, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
             if (m == null || m.GetParameters().Length > 0) continue;
@@ -156,7 +156,9 @@ public static class Escenas
         var invencibilidad = Objeto("Invencibilidad", -3, -3);
         Caja(invencibilidad, .6f, .6f);
         Agrega<Invencibilidad>(invencibilidad, i => { i.player = pc; i.tiempoInvencible = 5; });
-        Caja(Objeto("PowerUpDisparoGrande", -6, 0), .6f, .6f).gameObject.AddComponent<PowerUpDisparoGrande>();
+        var potenciador = Objeto("PowerUpDisparoGrande", -6, 0);
+        Caja(potenciador, .6f, .6f);
+        Agrega<PowerUpDisparoGrande>(potenciador);
 
         Image Imagen(string nombre) => Agrega<Image>(Objeto(nombre));
         Text Texto(string nombre) => Agrega<Text>(Objeto(nombre));

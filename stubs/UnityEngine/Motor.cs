@@ -107,14 +107,14 @@ namespace UnityEngine
         static void Fisica()
         {
             var cajas = Vivos<Collider2D>().Where(c => c.enabled).ToList();
+            var cuerpos = cajas.Select(c => c.GetComponent<Rigidbody2D>() != null).ToList();
             var ahora = new HashSet<(Collider2D, Collider2D)>();
             var entradas = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < cajas.Count; i++)
                 for (int j = i + 1; j < cajas.Count; j++)
                 {
                     Collider2D a = cajas[i], b = cajas[j];
-                    if (a.gameObject == b.gameObject || a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null) continue;
-                    if (!a.Solapa(b)) continue;
+                    if (a.gameObject == b.gameObject || !cuerpos[i] && !cuerpos[j] || !a.Solapa(b)) continue;
                     ahora.Add((a, b));
                     if (!contactos.Contains((a, b))) entradas.Add((a, b));
                 }

@@ -36,7 +36,7 @@ namespace UnityEngine
     {
         public static Color cyan => new Color(0, 1, 1, 1);
         public static Color white => new Color(1, 1, 1, 1);
-        public static Color yellow => new Color(1, 0.92f, 0.016f, 1);
+        public static Color yellow => new Color(1, 1, 0, 1);
     }
 
     public static class Mathf
