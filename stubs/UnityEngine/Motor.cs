@@ -51,16 +51,19 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Console.WriteLine(e.InnerException); }
         }
 
+        /// <summary>Only a started, enabled behaviour on an active object gets messages.</summary>
+        static bool Recibe(MonoBehaviour b) => b.iniciado && b.enabled && b.gameObject.activeInHierarchy;
+
         static void Envia(GameObject go, string metodo, Collider2D otro = null)
         {
             foreach (var b in go.componentes.OfType<MonoBehaviour>().ToList())
-                if (b.iniciado && b.enabled && go.activeInHierarchy) Llama(b, metodo, otro);
+                if (Recibe(b)) Llama(b, metodo, otro);
         }
 
         static void EnviaATodos(string metodo)
         {
             foreach (var b in Vivos<MonoBehaviour>())
-                if (b.iniciado && b.enabled && b.gameObject.activeInHierarchy) Llama(b, metodo);
+                if (Recibe(b)) Llama(b, metodo);
         }
 
         public static void Frame()
