@@ -55,7 +55,7 @@ public class Aranita : MonoBehaviour
            
         }
         
-        float val = Random.Range(0, 7);
+        float val = Random.Range(0, 8);
         if (val == 0)
         {
             dirX = 0;
@@ -96,7 +96,7 @@ public class Aranita : MonoBehaviour
             dirX = -1;
             dirY = 1;
         }
-        transform.position = new Vector3(dirX, dirY, 0);
+        transform.position += new Vector3(dirX, dirY, 0);
         Invoke("movAra",tiempoMov);
     }
     /// <summary>

@@ -21,17 +21,13 @@ public class Enemigo : MonoBehaviour
         if(vida <= 0)
         {
             punt += 10;
+            LevelCounter lvl = FindObjectOfType<LevelCounter>();
+            lvl.puntos += punt;
             if(drop != null && suerte < Probabilidad)
             {
                 drop.transform.position = this.transform.position;
                 Instantiate(drop);
                 Destroy(this.gameObject);
-            }
-            else
-            {
-                // Score reaches LevelCounter only on this branch, when no drop is spawned.
-                LevelCounter lvl = FindObjectOfType<LevelCounter>();
-                lvl.puntos += punt;
             }
             
             Destroy(this.gameObject);

@@ -35,7 +35,7 @@ public class bullas : MonoBehaviour
 	{
 
 		//no existe un horizonte por lo que sólo se mueve entre 8.3 y-8.3 en X
-		if(gameObject.transform.position.x > 8.3 || transform.position.x < -8.3)
+		if((gameObject.transform.position.x > 8.3 && dir*velx > 0) || (transform.position.x < -8.3 && dir*velx < 0))
 		{
 			//cambiamos la direccion
 			dir = -dir;

@@ -102,6 +102,15 @@ public class JuegoTests
         Escenas.Corre(30);
         Assert.False(torreta);
         Assert.Equal(punt + 10, Uno<LevelCounter>().puntos);
+
+        // One that drops its pickup scores as well.
+        var conDrop = Pon(Puertas.EnemigosFaciles[0], 3, 0).GetComponent<Enemigo>();
+        conDrop.Probabilidad = 100;
+        conDrop.vida = 0;
+        int gemas = Todos<MovimientoGema>().Length;
+        Escenas.Corre(1);
+        Assert.Equal(gemas + 1, Todos<MovimientoGema>().Length);
+        Assert.Equal(2 * (punt + 10), Uno<LevelCounter>().puntos);
     }
 
     [Fact]
@@ -303,6 +312,12 @@ public class JuegoTests
             maxima = Math.Max(maxima, otra.transform.position.x);
         }
         Assert.InRange(maxima, 8.3f, 8.4f);
+
+        // Just past the line and already heading back in, as after the timed flip: it comes back.
+        var fuera = Pon(Puertas.EnemigosFaciles[1], 8.32f, 3).GetComponent<bullas>();
+        fuera.dir = 1;
+        Escenas.Corre(30);
+        Assert.True(fuera.transform.position.x < 8.3f);
     }
 
     [Fact]
@@ -314,6 +329,7 @@ public class JuegoTests
         Assert.Equal(Mathf.Sqrt(.5f), aranita.transform.right.x, 3);
         Assert.Equal(-Mathf.Sqrt(.5f), aranita.transform.right.y, 3);
         Assert.NotEqual(new Vector3(-4, -2, 0), aranita.transform.position);
+        Assert.True(Math.Abs(aranita.transform.position.x + 4) <= 1 && Math.Abs(aranita.transform.position.y + 2) <= 1);
         var telarana = Uno<Telarana>();
         Assert.Equal(aranita.transform.position, telarana.transform.position);
 
