@@ -26,19 +26,19 @@ public class DisparoInteligente : MonoBehaviour
     public void Dispara()
     {
         Debug.DrawLine(transform.position, target.transform.position, Color.cyan, 2.0f);
-        shot.gameObject.transform.rotation = Quaternion.Euler(0, 0, otroSetAngle());
+        shot.transform.rotation = Quaternion.Euler(0, 0, otroSetAngle());
 
         if (gameObject.GetComponent<Torreta>() != null)
         {
             gm.sonidoDisparoTorre.Play();
-            shot.transform.position = torre.ojoTorreta.transform.position + new Vector3(0, 0, 0);
+            shot.transform.position = torre.ojoTorreta.transform.position;
 
         }
         else
         {
 
             gm.sonidoAtaqueSubterraneo.Play();
-            shot.transform.position = this.gameObject.transform.position + new Vector3(0, 0, 0);
+            shot.transform.position = transform.position;
 
         }
 
@@ -57,33 +57,33 @@ public class DisparoInteligente : MonoBehaviour
             // The fan adds shots at -30, +30, +15 and -15 degrees around the aim, five shots in
             // all with the central one.
             Debug.DrawLine(transform.position, target.transform.position, Color.cyan, 2.0f);
-            shot.gameObject.transform.rotation = Quaternion.Euler(0, 0, otroSetAngle()-30);
+            shot.transform.rotation = Quaternion.Euler(0, 0, otroSetAngle()-30);
 
-            shot.transform.position = this.gameObject.transform.position + new Vector3(0, 0, 0);
-
-            Instantiate(shot);
-            
-
-            Debug.DrawLine(transform.position, target.transform.position, Color.cyan, 2.0f);
-            shot.gameObject.transform.rotation = Quaternion.Euler(0, 0, otroSetAngle()+30);
-
-            shot.transform.position = this.gameObject.transform.position + new Vector3(0, 0, 0);
+            shot.transform.position = transform.position;
 
             Instantiate(shot);
             
 
             Debug.DrawLine(transform.position, target.transform.position, Color.cyan, 2.0f);
-            shot.gameObject.transform.rotation = Quaternion.Euler(0, 0, otroSetAngle() +15);
+            shot.transform.rotation = Quaternion.Euler(0, 0, otroSetAngle()+30);
 
-            shot.transform.position = this.gameObject.transform.position + new Vector3(0, 0, 0);
+            shot.transform.position = transform.position;
 
             Instantiate(shot);
             
 
             Debug.DrawLine(transform.position, target.transform.position, Color.cyan, 2.0f);
-            shot.gameObject.transform.rotation = Quaternion.Euler(0, 0, otroSetAngle() - 15);
+            shot.transform.rotation = Quaternion.Euler(0, 0, otroSetAngle() +15);
 
-            shot.transform.position = this.gameObject.transform.position + new Vector3(0, 0, 0);
+            shot.transform.position = transform.position;
+
+            Instantiate(shot);
+            
+
+            Debug.DrawLine(transform.position, target.transform.position, Color.cyan, 2.0f);
+            shot.transform.rotation = Quaternion.Euler(0, 0, otroSetAngle() - 15);
+
+            shot.transform.position = transform.position;
 
             Instantiate(shot);
 

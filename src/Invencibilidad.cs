@@ -14,9 +14,6 @@ public class Invencibilidad : MonoBehaviour
         Debug.Log("TRIGERED BTCH");
         if (other.GetComponent<PlayerController>() != null)
         {
-            player.GetComponent<PlayerController>();
-
-
             player.invulnerable = true;
             player.Invoke("acabaInvulnerable", tiempoInvencible);
             Destroy(this.gameObject);

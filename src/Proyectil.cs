@@ -15,7 +15,7 @@ public class Proyectil : MonoBehaviour
     void Start()
     {
         Invoke("Muere", lifeT);
-        gm = FindObjectOfType<GameManager>().GetComponent<GameManager>();
+        gm = FindObjectOfType<GameManager>();
     }
 
     // Update is called once per frame
