@@ -129,13 +129,8 @@ public class PuertasManager : MonoBehaviour
 			
 				//Obtenemos el rango de la posición donde se spawneará
 
-				float lim1 = TopCorner.position.x;
-				float lim2 = BotCorner.position.x;
-				float posx = Random.Range(lim1, lim2);
-			
-				lim1 = TopCorner.position.y;
-				lim2 = BotCorner.position.y;
-				float posy = Random.Range(lim1,lim2);
+				float posx = Random.Range(TopCorner.position.x, BotCorner.position.x);
+				float posy = Random.Range(TopCorner.position.y, BotCorner.position.y);
 
 				Debug.Log("Voy a spawnear en: " + posx + " " + posy);
 		
@@ -148,13 +143,8 @@ public class PuertasManager : MonoBehaviour
 			{
 				spawneaFelipe = Random.Range(0, EnemigosMedios.Length);
 
-				float lim1 = TopCorner.position.x;
-				float lim2 = BotCorner.position.x;
-				float posx = Random.Range(lim1, lim2);
-
-				lim1 = TopCorner.position.y;
-				lim2 = BotCorner.position.y;
-				float posy = Random.Range(lim1, lim2);
+				float posx = Random.Range(TopCorner.position.x, BotCorner.position.x);
+				float posy = Random.Range(TopCorner.position.y, BotCorner.position.y);
 						
 				Debug.Log("Voy a spawnear en: " + posx + " " + posy);
 							
@@ -173,13 +163,8 @@ public class PuertasManager : MonoBehaviour
 			
 				//Obtenemos el rango de la posición donde se spawneará
 
-				float lim1 = TopCorner.position.x;
-				float lim2 = BotCorner.position.x;
-				float posx = Random.Range(lim1, lim2);
-			
-				lim1 = TopCorner.position.y;
-				lim2 = BotCorner.position.y;
-				float posy = Random.Range(lim1,lim2);
+				float posx = Random.Range(TopCorner.position.x, BotCorner.position.x);
+				float posy = Random.Range(TopCorner.position.y, BotCorner.position.y);
 
 				Debug.Log("Voy a spawnear en: " + posx + " " + posy);
 		
@@ -192,13 +177,8 @@ public class PuertasManager : MonoBehaviour
 			{
 				spawneaFelipe = Random.Range(0, EnemigosMedios.Length);
 
-				float lim1 = TopCorner.position.x;
-				float lim2 = BotCorner.position.x;
-				float posx = Random.Range(lim1, lim2);
-
-				lim1 = TopCorner.position.y;
-				lim2 = BotCorner.position.y;
-				float posy = Random.Range(lim1, lim2);
+				float posx = Random.Range(TopCorner.position.x, BotCorner.position.x);
+				float posy = Random.Range(TopCorner.position.y, BotCorner.position.y);
 						
 				Debug.Log("Voy a spawnear en: " + posx + " " + posy);
 							
@@ -209,13 +189,8 @@ public class PuertasManager : MonoBehaviour
 			{
 				spawneaFelipe = Random.Range(0, EnemigosDificiles.Length);
 						
-				float lim1 = TopCorner.position.x;
-				float lim2 = BotCorner.position.x;
-				float posx = Random.Range(lim1,lim2);
-						
-				lim1 = TopCorner.position.y;
-				lim2 = BotCorner.position.y;
-				float posy = Random.Range(lim1, lim2);
+				float posx = Random.Range(TopCorner.position.x, BotCorner.position.x);
+				float posy = Random.Range(TopCorner.position.y, BotCorner.position.y);
 				
 				Debug.Log("Voy a spawnear en: " + posx + " " + posy);
 								
@@ -227,13 +202,8 @@ public class PuertasManager : MonoBehaviour
 		
 		else 
 		{
-			float lim1 = TopCorner.position.x;
-			float lim2 = BotCorner.position.x;
-			float posx = Random.Range(lim1,lim2);
-					
-			lim1 = TopCorner.position.y;
-			lim2 = BotCorner.position.y;
-			float posy = Random.Range(lim1, lim2);
+			float posx = Random.Range(TopCorner.position.x, BotCorner.position.x);
+			float posy = Random.Range(TopCorner.position.y, BotCorner.position.y);
 
 			Debug.Log("Voy a spawnear en: " + posx + " " + posy);
 
