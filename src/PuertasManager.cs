@@ -48,7 +48,7 @@ public class PuertasManager : MonoBehaviour
 	public void AbrePuertas()
 	{
 
-		bool huvoMuestra = false;
+		bool huboAbierta = false;
 
 		// The last door is skipped here and decided below, so at least one door always ends up
 		// open.
@@ -58,13 +58,13 @@ public class PuertasManager : MonoBehaviour
 
 			if(Puertas[i].Abierta)
 			{
-				huvoMuestra = true;
+				huboAbierta = true;
 			}
 		}
 
 		// If no other door opened, the last one is forced open; otherwise it opens on a roll of
 		// 51..99 out of 0..99.
-		if(!huvoMuestra || Random.Range(0,100) > 50)
+		if(!huboAbierta || Random.Range(0,100) > 50)
 		{
 			Puertas[Puertas.Length-1].Abierta = true;
 		}
@@ -88,22 +88,22 @@ public class PuertasManager : MonoBehaviour
 	{
 		//Comentario Técnico, en realidad cuando los especifico de esta manera, no estoy viendo el "tipo de enemigo"
 		//solo el valor del índice correspodiente
-		int spawneaFelipe;
-		int restaNumEnemigos;
+		int indiceEnemigo;
+		int numEnemigosExtra;
 
 		// Extra enemies range from 0 to NG-1, since the int overload of Random.Range excludes the
 		// max; with NG 3 that gives 0, 1 or 2.
-		restaNumEnemigos = Random.Range(0, lvlcntr.NG);
+		numEnemigosExtra = Random.Range(0, lvlcntr.NG);
 
-		Debug.Log("Se van a Spawnear " + restaNumEnemigos +"enemigos extras: " );
+		Debug.Log("Se van a Spawnear " + numEnemigosExtra +"enemigos extras: " );
 		if(indiceOleada < OlFaciles)
 		{
 
-			for(int i = 0; i < numFaciles + restaNumEnemigos; i++)
+			for(int i = 0; i < numFaciles + numEnemigosExtra; i++)
 			{
 				//Creamos aleatoriamente a los enemigos que queramos meter,
 
-				spawneaFelipe = Random.Range(0, EnemigosFaciles.Length);
+				indiceEnemigo = Random.Range(0, EnemigosFaciles.Length);
 				
 				// Spawn area is the box between the two corner transforms; the corners may be in
 				// either order.
@@ -112,8 +112,8 @@ public class PuertasManager : MonoBehaviour
 				
 				// The prefab asset itself is moved before Instantiate, so the copy spawns at that
 				// spot and the prefab keeps the last position.
-				EnemigosFaciles[spawneaFelipe].transform.position = new Vector3(posx, posy,0);
-				Instantiate(EnemigosFaciles[spawneaFelipe]);
+				EnemigosFaciles[indiceEnemigo].transform.position = new Vector3(posx, posy,0);
+				Instantiate(EnemigosFaciles[indiceEnemigo]);
 			}
 		}
 
@@ -125,7 +125,7 @@ public class PuertasManager : MonoBehaviour
 			for(int i = 0; i < numFaciles-1; i++)
 			{
 
-				spawneaFelipe = Random.Range(0, EnemigosFaciles.Length);
+				indiceEnemigo = Random.Range(0, EnemigosFaciles.Length);
 			
 				//Obtenemos el rango de la posición donde se spawneará
 
@@ -134,22 +134,22 @@ public class PuertasManager : MonoBehaviour
 
 				Debug.Log("Voy a spawnear en: " + posx + " " + posy);
 		
-				EnemigosFaciles[spawneaFelipe].transform.position = new Vector3(posx, posy,0);
-				Instantiate(EnemigosFaciles[spawneaFelipe]);
+				EnemigosFaciles[indiceEnemigo].transform.position = new Vector3(posx, posy,0);
+				Instantiate(EnemigosFaciles[indiceEnemigo]);
 			}
 
 			//Aparecen enemigos de dificultad Medias
-			for(int i = 0; i < numMedios+restaNumEnemigos; i++)
+			for(int i = 0; i < numMedios+numEnemigosExtra; i++)
 			{
-				spawneaFelipe = Random.Range(0, EnemigosMedios.Length);
+				indiceEnemigo = Random.Range(0, EnemigosMedios.Length);
 
 				float posx = Random.Range(TopCorner.position.x, BotCorner.position.x);
 				float posy = Random.Range(TopCorner.position.y, BotCorner.position.y);
 						
 				Debug.Log("Voy a spawnear en: " + posx + " " + posy);
 							
-				EnemigosMedios[spawneaFelipe].transform.position = new Vector3(posx, posy,0);
-				Instantiate(EnemigosMedios[spawneaFelipe]);
+				EnemigosMedios[indiceEnemigo].transform.position = new Vector3(posx, posy,0);
+				Instantiate(EnemigosMedios[indiceEnemigo]);
 			}
 		}
 		//Aumenta la cantidad de enemigos, y se suma un enemigo Difícil
@@ -159,7 +159,7 @@ public class PuertasManager : MonoBehaviour
 			for(int i = 0; i < numFaciles-1; i++)
 			{
 
-				spawneaFelipe = Random.Range(0, EnemigosFaciles.Length);
+				indiceEnemigo = Random.Range(0, EnemigosFaciles.Length);
 			
 				//Obtenemos el rango de la posición donde se spawneará
 
@@ -168,34 +168,34 @@ public class PuertasManager : MonoBehaviour
 
 				Debug.Log("Voy a spawnear en: " + posx + " " + posy);
 		
-				EnemigosFaciles[spawneaFelipe].transform.position = new Vector3(posx, posy,0);
-				Instantiate(EnemigosFaciles[spawneaFelipe]);
+				EnemigosFaciles[indiceEnemigo].transform.position = new Vector3(posx, posy,0);
+				Instantiate(EnemigosFaciles[indiceEnemigo]);
 			}
 
 			//Aparecen enemigos de dificultad Medias
 			for(int i = 0; i < numMedios-1; i++)
 			{
-				spawneaFelipe = Random.Range(0, EnemigosMedios.Length);
+				indiceEnemigo = Random.Range(0, EnemigosMedios.Length);
 
 				float posx = Random.Range(TopCorner.position.x, BotCorner.position.x);
 				float posy = Random.Range(TopCorner.position.y, BotCorner.position.y);
 						
 				Debug.Log("Voy a spawnear en: " + posx + " " + posy);
 							
-				EnemigosMedios[spawneaFelipe].transform.position = new Vector3(posx, posy,0);
-				Instantiate(EnemigosMedios[spawneaFelipe]);
+				EnemigosMedios[indiceEnemigo].transform.position = new Vector3(posx, posy,0);
+				Instantiate(EnemigosMedios[indiceEnemigo]);
 			}
-			for(int i = 0; i < numDificiles+restaNumEnemigos; i++)
+			for(int i = 0; i < numDificiles+numEnemigosExtra; i++)
 			{
-				spawneaFelipe = Random.Range(0, EnemigosDificiles.Length);
+				indiceEnemigo = Random.Range(0, EnemigosDificiles.Length);
 						
 				float posx = Random.Range(TopCorner.position.x, BotCorner.position.x);
 				float posy = Random.Range(TopCorner.position.y, BotCorner.position.y);
 				
 				Debug.Log("Voy a spawnear en: " + posx + " " + posy);
 								
-				EnemigosDificiles[spawneaFelipe].transform.position = new Vector3(posx, posy,0);
-				Instantiate(EnemigosDificiles[spawneaFelipe]);
+				EnemigosDificiles[indiceEnemigo].transform.position = new Vector3(posx, posy,0);
+				Instantiate(EnemigosDificiles[indiceEnemigo]);
 			}
 		}
 
