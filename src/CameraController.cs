@@ -6,7 +6,7 @@ using UnityEngine;
 public class CameraController : MonoBehaviour
 {
     private PlayerController Player;
-    private Vector3 fixedPLayer;
+    private Vector3 fixedPlayer;
     public Transform PlayerDetras;
     public GameObject GuiNegro;
     private bool mueve = true;
@@ -14,18 +14,18 @@ public class CameraController : MonoBehaviour
     void Start()
     {
         Player = FindObjectOfType<PlayerController>();
-        fixedPLayer = new Vector3(Player.transform.position.x, Player.transform.position.y, -10.0f);
+        fixedPlayer = new Vector3(Player.transform.position.x, Player.transform.position.y, -10.0f);
     }
 
     void FixedUpdate()
     {
         // z stays at -10 so the camera sits in front of the 2D scene.
-        fixedPLayer = new Vector3(Player.transform.position.x, Player.transform.position.y, -10.0f);
+        fixedPlayer = new Vector3(Player.transform.position.x, Player.transform.position.y, -10.0f);
         if (mueve)
         {
             // Covers 5% of the remaining distance each physics step, which gives a follow that
             // eases in.
-            transform.position = Vector3.Lerp(transform.position, fixedPLayer, 0.05f);
+            transform.position = Vector3.Lerp(transform.position, fixedPlayer, 0.05f);
         }
     }
 

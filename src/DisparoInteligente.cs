@@ -26,7 +26,7 @@ public class DisparoInteligente : MonoBehaviour
     public void Dispara()
     {
         Debug.DrawLine(transform.position, target.transform.position, Color.cyan, 2.0f);
-        shot.transform.rotation = Quaternion.Euler(0, 0, otroSetAngle());
+        shot.transform.rotation = Quaternion.Euler(0, 0, anguloHaciaJugador());
 
         if (gameObject.GetComponent<Torreta>() != null)
         {
@@ -57,7 +57,7 @@ public class DisparoInteligente : MonoBehaviour
             // The fan adds shots at -30, +30, +15 and -15 degrees around the aim, five shots in
             // all with the central one.
             Debug.DrawLine(transform.position, target.transform.position, Color.cyan, 2.0f);
-            shot.transform.rotation = Quaternion.Euler(0, 0, otroSetAngle()-30);
+            shot.transform.rotation = Quaternion.Euler(0, 0, anguloHaciaJugador()-30);
 
             shot.transform.position = transform.position;
 
@@ -65,7 +65,7 @@ public class DisparoInteligente : MonoBehaviour
             
 
             Debug.DrawLine(transform.position, target.transform.position, Color.cyan, 2.0f);
-            shot.transform.rotation = Quaternion.Euler(0, 0, otroSetAngle()+30);
+            shot.transform.rotation = Quaternion.Euler(0, 0, anguloHaciaJugador()+30);
 
             shot.transform.position = transform.position;
 
@@ -73,7 +73,7 @@ public class DisparoInteligente : MonoBehaviour
             
 
             Debug.DrawLine(transform.position, target.transform.position, Color.cyan, 2.0f);
-            shot.transform.rotation = Quaternion.Euler(0, 0, otroSetAngle() +15);
+            shot.transform.rotation = Quaternion.Euler(0, 0, anguloHaciaJugador() +15);
 
             shot.transform.position = transform.position;
 
@@ -81,7 +81,7 @@ public class DisparoInteligente : MonoBehaviour
             
 
             Debug.DrawLine(transform.position, target.transform.position, Color.cyan, 2.0f);
-            shot.transform.rotation = Quaternion.Euler(0, 0, otroSetAngle() - 15);
+            shot.transform.rotation = Quaternion.Euler(0, 0, anguloHaciaJugador() - 15);
 
             shot.transform.position = transform.position;
 
@@ -96,7 +96,7 @@ public class DisparoInteligente : MonoBehaviour
     /// Returns the aim angle in degrees, from -180 to 180. For example, a target offset of (-1, 1)
     /// gives 135. Past ±90 the sprite is flipped on y so it is not drawn upside down.
     /// </summary>
-    private float otroSetAngle()
+    private float anguloHaciaJugador()
     {
         float x = target.transform.position.x - transform.position.x;
         float y = target.transform.position.y - transform.position.y;
